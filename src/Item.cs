@@ -1,0 +1,16 @@
+using UnityEngine;
+
+/// <summary>
+/// Start and Update are empty, so this component does nothing per frame.
+/// </summary>
+public class Item : MonoBehaviour {
+	
+	void Start () {
+		
+		
+	}
+	
+	void Update () {
+		
+	}
+}
