@@ -4,7 +4,7 @@ using UnityEngine;
 /// Walking, jumping and falling character. Update moves it only while active is true, and the
 /// playerState strings double as animation names.
 /// </summary>
-public class Player : MonoBehaviour {
+public partial class Player : MonoBehaviour {
 	
 	public MainDonutGet mainScript;
 

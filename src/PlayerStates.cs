@@ -1,5 +1,6 @@
 using UnityEngine;
 
+public partial class Player {
 /// <summary>
 /// Each value is also the animation name Player passes to PlayAnimation, so renaming one needs a
 /// matching SpriteAnimation.
@@ -17,4 +18,5 @@ public static class PlayerStates {
 	public static string JUMP_DOWN = "jumpDown";
 	public static string DASH = "dash";
 	public static string DOWN_THRUST = "downThrust";
+}
 }

@@ -1,0 +1,23 @@
+using UnityEngine;
+using Xunit;
+
+public class LevelTests {
+	
+	[Fact]
+	public void ShippedLevelHasThreeStagesAndAStepWithoutSpeedKeepsTheSpeed () {
+		using (Play play = new Play()) {
+			play.Run("2 O");
+			LevelData level = play.main.GetComponent<LevelData>();
+			Assert.Equal(3, play.Field<int>(level, "currentStageLength"));
+			Assert.Equal(1, level.currentStep);
+			Assert.Equal(LevelData.fast, level.runSpeed);
+			
+			play.Run("30");
+			Assert.Equal(2, level.currentStep);
+			Assert.Equal(LevelData.fast, level.runSpeed);
+			
+			play.Run("30");
+			Assert.Equal(LevelData.medium, level.runSpeed);
+		}
+	}
+}
