@@ -161,7 +161,7 @@ public class Scene {
 		for (int i = 1; i <= 5; i++) {
 			string name = "Donut" + i;
 			Resources.Register(name, delegate {
-				GameObject donut = Item(name, new Vector3(1.2f, 0.6f, 0.6f));
+				GameObject donut = Item(name, new Vector3(0.96f, 0.6f, 0.6f));
 				donut.AddComponent<Renderer>();
 				donut.AddComponent<Donut>();
 				return donut;
@@ -170,7 +170,7 @@ public class Scene {
 		for (int i = 1; i <= 4; i++) {
 			string name = "Debris" + i;
 			Resources.Register(name, delegate {
-				GameObject debris = Item(name, new Vector3(1f, 0.6f, 0.6f));
+				GameObject debris = Item(name, new Vector3(0.96f, 0.6f, 0.6f));
 				GameObject body = Make("Body", debris, 0f, 0f, 0f);
 				body.AddComponent<Renderer>();
 				debris.AddComponent<Debris>().body = body;

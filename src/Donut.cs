@@ -31,7 +31,7 @@ public class Donut : MonoBehaviour {
 			
 			movement.y = -moveSpeed;
 			
-			transform.Translate(movement * Time.deltaTime);
+			transform.Translate(movement * Time.deltaTime, Space.World);
 			
 			transform.Rotate(0f, 0f, spinSpeed * Time.deltaTime);
 			

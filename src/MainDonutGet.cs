@@ -243,12 +243,16 @@ public class MainDonutGet : MonoBehaviour, OuyaSDK.IMenuButtonUpListener, OuyaSD
 				if(Input.GetKey(KeyCode.Space) || keyDownJump) {
 					playerScript.Jump();
 				}
+				if(settingTouchControl) {
+					TouchControl();
+				}
 				playerPercentage = (player.transform.position.x - Player.MOVE_MIN) / (Player.MOVE_MAX - Player.MOVE_MIN);
 				
 				Vector3 camMove = camera.transform.position;
 				float camDist = (player.transform.position.x - camera.transform.position.x) * 0.1f;
 				float camLoc = camera.transform.position.x + camDist;
 				camMove.x = Mathf.Clamp( camLoc, Player.CAM_MOVE_MIN, Player.CAM_MOVE_MAX);
+				camera.transform.position = camMove;
 				
 				DonutCheck();
 				ItemCheckGround();

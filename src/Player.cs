@@ -305,7 +305,7 @@ public partial class Player : MonoBehaviour {
 		temp = new Vector3();
 		temp.x = _speed;
 		
-		transform.Translate(temp * Time.deltaTime);
+		transform.Translate(temp * Time.deltaTime, Space.World);
 		
 		// Clamp x to the play area, from -3.8 to 3.8.
 		if(transform.position.x < MOVE_MIN){
