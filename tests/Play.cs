@@ -32,6 +32,22 @@ public class Play : IDisposable {
 		return output.ToString().Substring(start);
 	}
 	
+	public string printed {
+		get { return output.ToString(); }
+	}
+	
+	/// <summary>Runs frames until the test holds, at most the given number.</summary>
+	public void Until (System.Func<bool> test, int frames = 1200) {
+		for (int i = 0; i < frames && !test(); i++) {
+			scene.Run("1");
+		}
+		Assert.True(test());
+	}
+	
+	public void Finish () {
+		Until(delegate { return main.currentGameState == MainDonutGet.STATE_GAMEOVER_SCREEN; });
+	}
+	
 	public T Field<T> (object target, string name) {
 		return (T)target.GetType().GetField(name, System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Public).GetValue(target);
 	}
