@@ -20,4 +20,17 @@ public class LevelTests {
 			Assert.Equal(LevelData.medium, level.runSpeed);
 		}
 	}
+	
+	[Fact]
+	public void UnknownItemsAreLoggedAndCoffeeDropsNothing () {
+		using (Play play = new Play()) {
+			play.Run("2 O");
+			LevelData level = play.main.GetComponent<LevelData>();
+			int items = play.main.GetItemList().Count;
+			level.DropItem("7", 3);
+			Assert.Contains("log: DROP PATTERN PROBLEM! --7", play.printed);
+			level.DropItem("10", 3);
+			Assert.Equal(items, play.main.GetItemList().Count);
+		}
+	}
 }
