@@ -107,6 +107,9 @@ public class Scene {
 	}
 	
 	private static void Animate (GameObject obj, string name, int firstFrame, int frameCount, string endMessage) {
+		if (!obj.GetComponent<Tile>()) {
+			obj.AddComponent<Tile>();
+		}
 		SpriteAnimation animation = obj.AddComponent<SpriteAnimation>();
 		animation.name = name;
 		animation.firstFrame = firstFrame;
@@ -123,11 +126,14 @@ public class Scene {
 	}
 	
 	private static void RegisterPrefabs () {
-		Resources.Register("MainTitle", delegate {
-			GameObject title = Make("MainTitle", null, 0f, 0f, 0f);
-			title.AddComponent<Renderer>();
-			return title;
-		});
+		foreach (string plain in new string[] { "MainTitle", "DonutCollectPrefab" }) {
+			string name = plain;
+			Resources.Register(name, delegate {
+				GameObject obj = Make(name, null, 0f, 0f, 0f);
+				obj.AddComponent<Renderer>();
+				return obj;
+			});
+		}
 		Resources.Register("MainGameSet", delegate {
 			GameObject set = Make("MainGameSet", null, 0f, 0f, 0f);
 			foreach (string shop in new string[] { "Shop", "Shop2", "Shop3" }) {
@@ -177,11 +183,6 @@ public class Scene {
 				return debris;
 			});
 		}
-		Resources.Register("DonutCollectPrefab", delegate {
-			GameObject effect = Make("DonutCollect", null, 0f, 0f, 0f);
-			effect.AddComponent<Renderer>();
-			return effect;
-		});
 		Resources.Register("DonutCountPrefab", delegate {
 			GameObject count = Make("DonutCount", null, 0f, 0f, 0f);
 			count.AddComponent<Renderer>();

@@ -1,7 +1,7 @@
 using UnityEngine;
 
 /// <summary>
-/// Steps a run of cells of the renderer's texture atlas while playing. A one-shot animation (loop
+/// Steps a run of cells of the texture atlas, through the Tile beside it, while playing. A one-shot animation (loop
 /// off) stops on its last frame and sends endMessage to its GameObject, so the owner can move on.
 /// </summary>
 public class SpriteAnimation : MonoBehaviour {
@@ -14,9 +14,6 @@ public class SpriteAnimation : MonoBehaviour {
 	public float framesPerSecond = 12f;
 	public bool loop = true;
 	public string endMessage = "AnimationComplete";
-	
-	public float tileScaleX = 8f;
-	public float tileScaleY = 8f;
 	
 	public bool isPlaying;
 	private int currentFrame;
@@ -58,8 +55,9 @@ public class SpriteAnimation : MonoBehaviour {
 	private void ShowFrame (int frame) {
 		currentFrame = frame;
 		
+		Tile tile = GetComponent<Tile>();
 		int cell = firstFrame + frame;
-		renderer.material.mainTextureOffset = new Vector2((cell % (int)tileScaleX) / tileScaleX, 1f - ((cell / (int)tileScaleX) + 1) / tileScaleY);
-		renderer.material.mainTextureScale = new Vector2(1f / tileScaleX, 1f / tileScaleY);
+		tile.offsetX = cell % (int)tile.tileScaleX;
+		tile.offsetY = cell / (int)tile.tileScaleX;
 	}
 }

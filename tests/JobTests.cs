@@ -120,6 +120,7 @@ public class JobTests {
 		using (Play play = new Play("touchControl=1\n")) {
 			play.Run("2 O", "1 touch:640,300,0,30");
 			Assert.Equal(Player.PlayerStates.JUMP_UP, play.player.playerState);
+			Assert.Contains("log: Drop player!", play.Run("1 touch:640,300,0,-30"));
 		}
 	}
 	
