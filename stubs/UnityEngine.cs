@@ -169,14 +169,6 @@ namespace UnityEngine {
 		public T GetComponent<T> () where T : Component {
 			return gameObject.GetComponent<T>();
 		}
-		
-		public T[] GetComponents<T> () where T : Component {
-			return gameObject.GetComponents<T>();
-		}
-		
-		public void SendMessage (string methodName, object value, SendMessageOptions options) {
-			gameObject.SendMessage(methodName, value, options);
-		}
 	}
 	
 	public class Behaviour : Component {

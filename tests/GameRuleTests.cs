@@ -40,8 +40,8 @@ public class GameRuleTests {
 			Assert.False(shown[1]);
 			Assert.True(shown[2]);
 			Assert.True(shown[3]);
-			Assert.Single(shown[2].GetComponents<iTween>());
-			Assert.Empty(shown[3].GetComponents<iTween>());
+			Assert.Single(shown[2].gameObject.GetComponents<iTween>());
+			Assert.Empty(shown[3].gameObject.GetComponents<iTween>());
 			play.Run("40");
 			Assert.False(shown[2]);
 			Assert.Equal("4", shown[3].label.text);
