@@ -237,6 +237,8 @@ public class Scene {
 		else {
 			Console.WriteLine("unknown: " + line);
 		}
+		// An event is handled within a frame, so what it destroys is gone before the next one.
+		Engine.DestroyPending();
 	}
 	
 	private static float Number (string text) {

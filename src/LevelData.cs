@@ -53,6 +53,7 @@ public class LevelData : MonoBehaviour
     public void StopLevel()
     {
         levelRunning = false;
+        StopAllCoroutines();
     }
 
     public void ResumeLevel()

@@ -200,7 +200,7 @@ public class MainDonutGet : MonoBehaviour, OuyaSDK.IMenuButtonUpListener, OuyaSD
 				playerScript.keyHitRight = false;
 				//run ouya player 1 control checks
 				if(playerXAxis > 0) {
-					playerScript.keyHitLeft = true;
+					playerScript.keyHitRight = true;
 					if( playerScript.playerState == Player.PlayerStates.STAND ||
 		    			playerScript.playerState == Player.PlayerStates.WALK ||
 		    			playerScript.playerState == Player.PlayerStates.JUMP_UP ||
@@ -208,7 +208,7 @@ public class MainDonutGet : MonoBehaviour, OuyaSDK.IMenuButtonUpListener, OuyaSD
 						playerScript.MoveRight(playerXAxis);
 					}
 				} else if(playerXAxis < 0) {
-					playerScript.keyHitRight = true;
+					playerScript.keyHitLeft = true;
 					if( playerScript.playerState == Player.PlayerStates.STAND ||
 		    			playerScript.playerState == Player.PlayerStates.WALK ||
 		    			playerScript.playerState == Player.PlayerStates.JUMP_UP ||
@@ -932,7 +932,7 @@ public class MainDonutGet : MonoBehaviour, OuyaSDK.IMenuButtonUpListener, OuyaSD
 	}
 	
 	private void ItemCheckGround() {
-		for(int i=0; i<itemList.Count; i++) {
+		for(int i=itemList.Count-1; i>=0; i--) {
 			Donut donutScript = itemList[i].GetComponent<Donut>();
 			if(donutScript) {
 				if(donutScript.hitGround) {

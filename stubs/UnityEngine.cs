@@ -178,9 +178,15 @@ namespace UnityEngine {
 	public class MonoBehaviour : Behaviour {
 		internal bool awoken;
 		internal bool started;
+		internal int stops;
 		
 		public void StartCoroutine (IEnumerator routine) {
-			Engine.Step(new Engine.Routine { owner = this, routine = routine });
+			Engine.Step(new Engine.Routine { owner = this, routine = routine, stops = stops });
+		}
+		
+		/// <summary>Ends this behaviour's coroutines, one that is running included, at its next yield.</summary>
+		public void StopAllCoroutines () {
+			stops++;
 		}
 	}
 	
@@ -651,6 +657,7 @@ namespace UnityEngine {
 			public float resumeAt;
 			public bool waitsForFixedUpdate;
 			public int yieldFrame;
+			public int stops;
 		}
 		
 		/// <summary>Back to an empty scene, with PlayerPrefs read again from PlayerPrefs.path.</summary>
@@ -719,7 +726,7 @@ namespace UnityEngine {
 				Console.WriteLine("exception: " + e);
 				return;
 			}
-			if (!more) {
+			if (!more || r.stops != r.owner.stops) {
 				return;
 			}
 			WaitForSeconds wait = r.routine.Current as WaitForSeconds;
@@ -731,7 +738,7 @@ namespace UnityEngine {
 		
 		private static void Resume (bool fixedUpdatePhase) {
 			foreach (Routine r in routines.ToArray()) {
-				if (!r.owner) {
+				if (!r.owner || r.stops != r.owner.stops) {
 					routines.Remove(r);
 				}
 				else if (r.yieldFrame != frame && r.waitsForFixedUpdate == fixedUpdatePhase && time >= r.resumeAt) {
@@ -764,6 +771,11 @@ namespace UnityEngine {
 			Resume(true);
 			Send("Update", true);
 			Resume(false);
+			DestroyPending();
+		}
+		
+		/// <summary>The end of a frame: the destroys asked for since the last one.</summary>
+		public static void DestroyPending () {
 			while (pending.Count > 0) {
 				Object obj = pending[0];
 				pending.RemoveAt(0);

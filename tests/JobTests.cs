@@ -219,6 +219,8 @@ public class JobTests {
 			
 			play.scene = Scene.Build(play.prefs);
 			Assert.Contains("text: " + (first + second) + "  DONUTS GETTED!", play.Run("show"));
+			play.Run("2 O", "1", "click ButtonPauseRestart");
+			play.Finish();
 		}
 	}
 	
@@ -227,6 +229,11 @@ public class JobTests {
 		using (Play play = new Play()) {
 			play.Run("2 O", "100");
 			LevelData level = play.main.GetComponent<LevelData>();
+			// A pause and resume within a step's wait leave one loop: the next step keeps its pace.
+			play.Run("click ButtonGamePause", "2", "click ButtonPauseResume");
+			int resumed = level.currentStep;
+			play.Run("50");
+			Assert.Equal(resumed, level.currentStep);
 			string[][] pairs = { new string[] { "2 P", "2 L" }, new string[] { "menu", "menu" }, new string[] { "pause", "resume" }, new string[] { "menu", "2 O" } };
 			foreach (string[] pair in pairs) {
 				string printed = play.Run(pair[0], "100");
