@@ -715,10 +715,6 @@ public class MainDonutGet : MonoBehaviour, OuyaSDK.IMenuButtonUpListener, OuyaSD
 	}
 	
 	public void ShowMenuMore() {
-		string platform = PLATFORM;
-		string app = "donutgetmobile";
-		string type = "clickMoreGames";
-		string screen = "donutget";
 	    string target = "http://links.example/more-games";
         Application.OpenURL(target);
 		
@@ -728,10 +724,6 @@ public class MainDonutGet : MonoBehaviour, OuyaSDK.IMenuButtonUpListener, OuyaSD
 	}
 	
 	public void ClickIxvobexLogo() {
-		string platform = PLATFORM;
-		string app = "donutgetmobile";
-		string type = "clickIxvobex";
-		string screen = "donutget";
         string target = "http://links.example/studio";
         Application.OpenURL(target);
 		GoogleAnalyticsHelper.LogEvent("donutget", "donutget", "title", "clickIxvobex", -1);
