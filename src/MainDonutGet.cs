@@ -797,17 +797,17 @@ public class MainDonutGet : MonoBehaviour, OuyaSDK.IMenuButtonUpListener, OuyaSD
 	private void HideButton(GameObject button) {
 		UILabel buttonLabel = button.GetComponent<UILabel>();
 		Color color = new Color(1,1,1,0);
-		Material newTexture = new Material(buttonLabel.material);
-		newTexture.color = color;
-		buttonLabel.material = newTexture;
+		Material newMaterial = new Material(buttonLabel.material);
+		newMaterial.color = color;
+		buttonLabel.material = newMaterial;
 	}
 	
 	private void ShowButton(GameObject button) {
 		UILabel buttonLabel = button.GetComponent<UILabel>();
 		Color color = new Color(1,1,1,1);
-		Material newTexture = new Material(buttonLabel.material);
-		newTexture.color = color;
-		buttonLabel.material = newTexture;
+		Material newMaterial = new Material(buttonLabel.material);
+		newMaterial.color = color;
+		buttonLabel.material = newMaterial;
 	}
 	
 	public void ShowAd() {
