@@ -265,11 +265,11 @@ public partial class Player : MonoBehaviour {
 			// 0.01 here and -0.01 when facing right both place it at world z -0.01.
 			transform.eulerAngles = new Vector3(0f, 180f, 0f);
 			
-			Vector3 etmpPos = new Vector3(playerHead.transform.localPosition.x, playerHead.transform.localPosition.y, playerHead.transform.localPosition.z);
+			Vector3 headPos = new Vector3(playerHead.transform.localPosition.x, playerHead.transform.localPosition.y, playerHead.transform.localPosition.z);
 			
-			etmpPos.z = 0.01f;
+			headPos.z = 0.01f;
 			
-			playerHead.transform.localPosition = etmpPos;
+			playerHead.transform.localPosition = headPos;
 		}
 		// In the air the jump state is kept; only grounded moves switch to WALK.
 		if(!jumpState){
@@ -284,11 +284,11 @@ public partial class Player : MonoBehaviour {
 		if(facing == "left"){
 			facing = "right";
 			transform.eulerAngles = new Vector3(0f, 0f, 0f);
-			Vector3 etmpPos = new Vector3(playerHead.transform.localPosition.x, playerHead.transform.localPosition.y, playerHead.transform.localPosition.z);
+			Vector3 headPos = new Vector3(playerHead.transform.localPosition.x, playerHead.transform.localPosition.y, playerHead.transform.localPosition.z);
 			
-			etmpPos.z = -0.01f;
+			headPos.z = -0.01f;
 			
-			playerHead.transform.localPosition = etmpPos;
+			playerHead.transform.localPosition = headPos;
 		}
 		if(!jumpState){
 			if(playerState!=PlayerStates.WALK) PlayAnimation(PlayerStates.WALK);
