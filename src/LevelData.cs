@@ -83,8 +83,7 @@ public class LevelData : MonoBehaviour
     {
         while(levelRunning)
         {
-            int tmp1 = currentStage - 1;
-            string _stage = tmp1.ToString();
+            string _stage = (currentStage - 1).ToString();
             string _step = currentStep.ToString();
             
             currentDrop =  LevelXML.GetValue("data>0>stage>" + _stage + ">d>" + _step + ">d>0>_text").Split(',');
