@@ -130,8 +130,8 @@ public class Debris : MonoBehaviour {
 	private void Reset () {
 		
 		Vector3 tempPos = transform.position;
-		// Only y moves back to 10; hitGround stays as it was.
-		tempPos.y = 10f;
+		// Only y moves back to the drop height; hitGround stays as it was.
+		tempPos.y = LevelData.DROP_HEIGHT;
 		transform.position = tempPos;
 	}
 	

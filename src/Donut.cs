@@ -115,9 +115,9 @@ public class Donut : MonoBehaviour {
 	
 	private void Reset () {
 		
-		// Only y returns to 10. hitGround is not cleared, so it will not fall again.
+		// Only y returns to the drop height. hitGround is not cleared, so it will not fall again.
 		Vector3 tempPos = transform.position;
-		tempPos.y = 10f;
+		tempPos.y = LevelData.DROP_HEIGHT;
 		transform.position = tempPos;
 	}
 	
